@@ -54,9 +54,9 @@ public class EnemyAI : MonoBehaviour
         if(hit2 == true && isGrounded == true) {
             rb.velocity = Vector2.up*jumpHeight;
         }
-        // This is the offset from the target divided by the frame time, so only its sign is used
-        // for facing.
-        movement = (transform.position - target.transform.position)/Time.deltaTime;
+        // The enemy's own velocity over the last step; its sign sets the facing.
+        movement = (transform.position - lastPosition)/Time.deltaTime;
+        lastPosition = transform.position;
         if(movement.x < 0) {
             GetComponent<SpriteRenderer>().flipX = true;
             isRight = false;

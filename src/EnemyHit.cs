@@ -4,11 +4,8 @@ public class EnemyHit : MonoBehaviour
 {
     public AudioSource hitSound;
     private bool hit;
-    void Start() {
-        // Reads isHit once at Start; the copied bool does not follow later changes.
-        hit = GameObject.FindGameObjectWithTag("Player").GetComponent<LightTimer>().isHit;
-    }
     void OnTriggerEnter2D(Collider2D collision) {
+        hit = GameObject.FindGameObjectWithTag("Player").GetComponent<LightTimer>().isHit;
         if(collision.gameObject.tag == "Enemy" && !hit) {
             // Spawns a copy of the sound prefab at this position for enemy and spike contact.
             Instantiate(hitSound,transform.position,Quaternion.identity);
