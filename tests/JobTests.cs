@@ -123,7 +123,7 @@ public class JobTests
         Assert.True(Count("Hit Sound(Clone)") > 0);
         Vector3 camera = Find("Camera").transform.position, holder = Find("Camera Holder").transform.position;
         Assert.InRange(camera.x - holder.x, -0.8f, 0.8f);
-        Assert.Equal(holder.z, camera.z);
+        Assert.True(camera.x != holder.x && camera.z == holder.z);
         Frames(10);
         Assert.Equal(95, light.lightPercent);
 
@@ -254,11 +254,12 @@ public class JobTests
         foreach (string name in new[] { "Camera", "Camera Holder" })
         {
             Vector3 p = Find(name).transform.position;
-            Assert.Equal((10f, 5f, -10f), (p.x, p.y, p.z), (a, b) => System.Math.Abs(a.Item1 - b.Item1) + System.Math.Abs(a.Item2 - b.Item2) + System.Math.Abs(a.Item3 - b.Item3) < 0.01f);
+            Assert.True(System.Math.Abs(p.x - 10) + System.Math.Abs(p.y - 5) < 0.01f && p.z == -10);
         }
         At(50, 20);
         Frames(200);
-        Assert.Equal((36f, 12f), (Find("Camera Holder").transform.position.x, Find("Camera Holder").transform.position.y));
+        foreach (string name in new[] { "Camera", "Camera Holder" })
+            Assert.Equal((36f, 12f), (Find(name).transform.position.x, Find(name).transform.position.y));
     }
 
     [Fact]
