@@ -29,12 +29,12 @@ public static class Host
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
             int frames = words.Count > 0 && int.TryParse(words[0], out int n) ? n : 1;
             Input.held.Clear();
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
             foreach (string word in words)
             {
-                GameObject player = GameObject.FindGameObjectWithTag("Player");
                 string[] xy = word.Split(',');
-                if(Enum.TryParse(word, out KeyCode key) && !char.IsDigit(word[0])) Input.held.Add(key);
-                else if(xy.Length == 2 && player) player.transform.position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                if(xy.Length == 2 && player) player.transform.position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                else if(Enum.TryParse(word, out KeyCode key) && !char.IsDigit(word[0])) Input.held.Add(key);
                 else Click(word);
             }
             for (int i = 0; i < frames && !Engine.quit; i++)

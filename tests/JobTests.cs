@@ -54,11 +54,11 @@ public class JobTests
         Frames(1, KeyCode.Space);
         Assert.Equal(8, Velocity.y);
         Assert.Equal(1, Count("Jump Sound(Clone)"));
-        P<Rigidbody2D>().velocity = Vector2.up * 0;
+        P<Rigidbody2D>().velocity = new Vector2(0, 0);
         Frames(1, KeyCode.Space);
         Assert.Equal(8, Velocity.y);
         Frames(12, KeyCode.Space);
-        P<Rigidbody2D>().velocity = Vector2.up * 0;
+        P<Rigidbody2D>().velocity = new Vector2(0, 0);
         Frames(1, KeyCode.Space);
         Assert.Equal(0, Velocity.y);
 
@@ -159,7 +159,7 @@ public class JobTests
         probe.transform.position = new Vector2(20, 3);
         Frames(1);
         Assert.Equal(1, Count("Probe Sound(Clone)"));
-        probe.transform.position = Vector2.up * 0;
+        probe.transform.position = new Vector2(0, 0);
         Frames(1);
         P<LightTimer>().isHit = true;
         probe.transform.position = new Vector2(20, 3);
