@@ -53,10 +53,10 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion();
     }
 
+    // Gizmos draw nothing, so a colour carries no value.
     public struct Color
     {
-        public float r, g, b, a;
-        public static Color red => new Color { r = 1, a = 1 };
+        public static Color red => new Color();
     }
 
     public struct LayerMask
