@@ -28,6 +28,6 @@ public class CameraShake : MonoBehaviour
             yield return null;
         }
 
-        cameraHolder.position = originalPos;
+        transform.position = originalPos;
     }
 }

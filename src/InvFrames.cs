@@ -31,8 +31,6 @@ public class InvFrames : MonoBehaviour
                     sr.enabled = false;
                     flashCount = flashTime;
                 }
-            } else {
-                sr.enabled = true;
             }
             // When the window ends, clears the hit flag, resets the timer and leaves the sprite
             // visible.

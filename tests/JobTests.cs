@@ -117,24 +117,33 @@ public class JobTests
     {
         var light = P<LightTimer>();
         At(24, 0);
-        Frames(2);
+        Frames(1);
+        Vector3 before = Find("Camera").transform.position;
+        Frames(1);
         Assert.Equal(95, light.lightPercent);
         Assert.True(light.isHit);
         Assert.True(Count("Hit Sound(Clone)") > 0);
         Vector3 camera = Find("Camera").transform.position, holder = Find("Camera Holder").transform.position;
         Assert.InRange(camera.x - holder.x, -0.8f, 0.8f);
         Assert.True(camera.x != holder.x && camera.z == holder.z);
-        Frames(10);
+        bool restored = false;
+        for (int i = 0; i < 30; i++)
+        {
+            Frames(1);
+            restored |= Find("Camera").transform.position.Equals(before);
+        }
+        Assert.True(restored);
         Assert.Equal(95, light.lightPercent);
 
         At(0, 0);
-        bool flashed = false;
+        int hidden = 0, longest = 0;
         for (int i = 0; i < 160; i++)
         {
             Frames(1);
-            flashed |= !P<SpriteRenderer>().enabled;
+            hidden = P<SpriteRenderer>().enabled ? 0 : hidden + 1;
+            longest = System.Math.Max(longest, hidden);
         }
-        Assert.True(flashed && !light.isHit && P<SpriteRenderer>().enabled);
+        Assert.True(longest > 1 && !light.isHit && P<SpriteRenderer>().enabled);
         int sounds = Count("Hit Sound(Clone)");
         float percent = light.lightPercent;
         At(20, 3);
