@@ -43,10 +43,7 @@ public class LampLight : MonoBehaviour
         {
             lighting.range = range;
             lightUpTime -= Time.deltaTime;
-            do
-            {
-                lighting.intensity += 1;
-            } while(Time.deltaTime < 0);
+            lighting.intensity += 1;
             
             if(lighting.intensity >= brightness)
             {
